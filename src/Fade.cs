@@ -38,7 +38,7 @@ public class Fade : MonoBehaviour
 
     private void StartFadeIn()
     {
-
+        StartCoroutine(FadeIn());
     }
 
     public void StartFadeOut()
@@ -60,6 +60,20 @@ public class Fade : MonoBehaviour
             yield return null;
         }
        
+    }
+
+    /// <summary>
+    /// Fades the image out to transparent over fadeTime; the final frame may stop just short of
+    /// alpha 0.
+    /// </summary>
+    private IEnumerator FadeIn()
+    {
+        float startTime = Time.time;
+        while(Time.time < startTime + fadeTime)
+        {
+            fadedImage.color = Color.Lerp(currentColor, transColor, (Time.time - startTime) / fadeTime);
+            yield return null;
+        }
     }
 
 }

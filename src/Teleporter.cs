@@ -26,9 +26,7 @@ public class Teleporter : MonoBehaviour
 	//player then they will be teleported to the locationof the corresponding endpoint.
 	private void OnTriggerEnter2D(Collider2D collider)
 	{
-		// This checks the "Player" tag, while the other scripts use "PlayerTag", so it only fires
-		// for objects carrying that exact tag.
-		if (collider.CompareTag("Player"))
+		if (collider.CompareTag("PlayerTag"))
 		{
 			collider.gameObject.transform.position = endpoint.transform.position;
 		}
