@@ -57,7 +57,10 @@ namespace UnityEngine
             {
                 behaviour.awake = true;
                 Send(behaviour, "Awake");
-                Send(behaviour, "OnEnable");
+                if (behaviour.enabled)
+                {
+                    Send(behaviour, "OnEnable");
+                }
             }
             foreach (MonoBehaviour behaviour in Running().Where(b => b.awake && !b.started))
             {
