@@ -156,11 +156,11 @@ namespace UnityEngine
         }
 
         // Unity's SendMessage, as animation events and UI buttons call a script's method by name.
-        public void SendMessage(string methodName, object value = null)
+        public void SendMessage(string methodName)
         {
             foreach (MonoBehaviour behaviour in components.FindAll(c => c is MonoBehaviour))
             {
-                Host.Send(behaviour, methodName, value);
+                Host.Send(behaviour, methodName);
             }
         }
     }
