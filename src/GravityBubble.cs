@@ -36,10 +36,11 @@ public class GravityBubble : MonoBehaviour
 		if (collider.CompareTag("PlayerFeet"))
 		{
 			Debug.Log("Gravity reset, name: " + name + " " + Time.time);
-			// Exit writes 0 instead of restoring an earlier value. With overlapping bubbles,
-			// leaving one zeroes gravity even while the player is still inside another.
-			playerMovement.AreaGravity = 0f;
+			// Leaving one of two overlapping bubbles gives the gravity of the one still around the
+			// player; leaving the last one gives 0.
 			playerInside = false;
+			GravityBubble other = System.Array.Find(FindObjectsOfType<GravityBubble>(), bubble => bubble.playerInside);
+			playerMovement.AreaGravity = other ? other.gravityMod : 0f;
 		}
 	}
 }

@@ -19,6 +19,7 @@ public class Interactables : MonoBehaviour
 	/// only when all pending timers have expired.
 	/// </summary>
 	static int errorMessageCounter = 0; //used to show the error message only once
+	int pendingMessages; //this object's part of the counter, handed back if it goes first
 	[SerializeField] protected float errorMessageDuration = 2f; //How long the message shows in seconds.
 
 	
@@ -87,12 +88,15 @@ public class Interactables : MonoBehaviour
 	//counter and removing the risk of things ending early due to overlapping calls
 	protected void ActivateErrorMessage()
     {
-		// Each call makes a new instance and overwrites the field. Only the latest instance is
-		// stopped later, and none of them is released.
+		// Each call makes a new instance; the earlier one is stopped, and each is released so
+		// that it is freed once it stops.
+		errorSFX.stop(STOP_MODE.ALLOWFADEOUT);
 		errorSFX = FMODUnity.RuntimeManager.CreateInstance(errorSFXEvent);
 		errorMessageCounter++;
+		pendingMessages++;
 		errorMessage.SetActive(true);
 		errorSFX.start();
+		errorSFX.release();
 		// Invoke resolves the method by name and uses scaled time, so pausing delays the hide.
 		Invoke("DisableErrorMessage", errorMessageDuration);
 
@@ -102,6 +106,7 @@ public class Interactables : MonoBehaviour
 	protected void DisableErrorMessage()
 	{
 		errorMessageCounter--;
+		pendingMessages--;
 		// Because the counter is shared, each object hides only its own message, and only when the
 		// global count reaches zero.
 		if(errorMessageCounter == 0)
@@ -109,6 +114,12 @@ public class Interactables : MonoBehaviour
 			errorMessage.SetActive(false);
 			errorSFX.stop(STOP_MODE.ALLOWFADEOUT);
 		}
+	}
+	//A scene load drops the pending Invokes, so their part of the shared counter is given back here
+	//or the next error message would never hide.
+	private void OnDestroy()
+	{
+		errorMessageCounter -= pendingMessages;
 	}
 
 }

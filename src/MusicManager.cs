@@ -72,7 +72,12 @@ public class MusicManager : MonoBehaviour
     }
     private void OnDestroy()
     {
-        // Only the music event is stopped here, and the snapshot instances are left as they are.
+        // The snapshots are stopped too, so a pause or glitch mix does not outlive the scene.
         musicEv.stop(FMOD.Studio.STOP_MODE.IMMEDIATE);
+        pauseSnap.stop(FMOD.Studio.STOP_MODE.IMMEDIATE);
+        glitchedSnap.stop(FMOD.Studio.STOP_MODE.IMMEDIATE);
+        musicEv.release();
+        pauseSnap.release();
+        glitchedSnap.release();
     }
 }

@@ -546,5 +546,7 @@ public class PlayerMovement : MonoBehaviour
     private void OnDestroy()
     {
         KillSFX();
+        hookFireSFX.release();
+        walkingSFX.release();
     }
 }

@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -40,6 +41,12 @@ namespace UnityEngine
                 }
             }
             return null;
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Host.objects.Where(candidate => candidate.activeInHierarchy)
+                .SelectMany(candidate => candidate.components.OfType<T>()).ToArray();
         }
 
         // A destroyed object compares equal to null and tests false, as in Unity.

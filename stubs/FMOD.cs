@@ -57,6 +57,11 @@ namespace FMOD.Studio
                 state.volume = volume;
             }
         }
+
+        // No native sound is held here, so there is nothing to free.
+        public void release()
+        {
+        }
     }
 
     public struct VCA

@@ -81,6 +81,16 @@ public class RuleTests : GameTest
         Assert.True(errorMessage.activeSelf);
         Host.Run(1f);
         Assert.False(errorMessage.activeSelf);
+        // A message cut short by a scene load leaves no count behind to hold up the next one.
+        Load("MainLevel");
+        Touch("Player", "Starting Door");
+        Press("Interact");
+        Load("MainLevel");
+        errorMessage = Field<GameObject>(Get<StartingDoor>("Starting Door"), "errorMessage");
+        Touch("Player", "Starting Door");
+        Press("Interact");
+        Host.Run(2.1f);
+        Assert.False(errorMessage.activeSelf);
     }
 
     [Fact]
