@@ -22,7 +22,7 @@ public class Guiderope : MonoBehaviour
 		player = playerMovement.transform;
 		playerRigidbody = player.GetComponent<Rigidbody2D>();
 		lastHookPosition = transform.position;
-		lastStandingPosition = player.transform.position;
+		lastStandingPosition = player.position;
 		// The defaults make a hanging reset before any grapple land 1 unit above the hook's
 		// starting point.
 		lastHangingDistance = 1;

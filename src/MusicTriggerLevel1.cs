@@ -8,7 +8,7 @@ public class musicTriggerLevel1 : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D other)
     {
         // Only colliders tagged PlayerTag switch the music.
-        if (other.transform.tag == "PlayerTag")
+        if (other.tag == "PlayerTag")
         {
             musicSystem.PlayLevelOne();
         }

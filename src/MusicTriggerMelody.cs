@@ -8,7 +8,7 @@ public class musicTriggerMelody : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D other)
     {
         // Melody plays while the player is inside the zone and gameplay music resumes on leaving.
-        if (other.transform.tag == "PlayerTag")
+        if (other.tag == "PlayerTag")
         {
             musicSystem.PlayMelody();
         }
@@ -16,7 +16,7 @@ public class musicTriggerMelody : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D other)
     {
-        if (other.transform.tag == "PlayerTag")
+        if (other.tag == "PlayerTag")
         {
             musicSystem.GameStartedMusic();
         }

@@ -122,7 +122,7 @@ public class PlayerMovement : MonoBehaviour
         }
         set
         {
-            if (value == true)
+            if (value)
             {
                 float currentDistance = Vector3.Distance(transform.position, hookTransform.position);
                 joint.distance = currentDistance;
@@ -177,7 +177,7 @@ public class PlayerMovement : MonoBehaviour
         initialGravity = rb.gravityScale;
         // Reading .material gives this renderer its own material, so scrolling the rope texture
         // affects only this rope.
-        ropeMaterial = (lineRenderer.material);
+        ropeMaterial = lineRenderer.material;
         anim = GetComponent<Animator>();
         guiderope = FindObjectOfType<Guiderope>();
         cam = Camera.main;
@@ -374,7 +374,7 @@ public class PlayerMovement : MonoBehaviour
                 * hookRetractSpeed + rb.velocity;
             hookFireSFX.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
         }
-        else if (Vector2.Distance((Vector2)transform.position, (Vector2)hookTransform.position) >= maxHookLength 
+        else if (Vector2.Distance(transform.position, hookTransform.position) >= maxHookLength 
             && !grappled)
         {
             grapplingHookRigidbody.velocity = Vector2.zero;
@@ -389,9 +389,9 @@ public class PlayerMovement : MonoBehaviour
     //Checks the angle between the player and the hook quadrant-wise from the hook's perspective.
     private void CheckTargetAngle()
     {
-        if(transform.position.x > hookTransform.transform.position.x)
+        if(transform.position.x > hookTransform.position.x)
         {
-            if(transform.position.y > hookTransform.transform.position.y)
+            if(transform.position.y > hookTransform.position.y)
             {
                 targetAngleQuadrant = 1;
             }
@@ -402,7 +402,7 @@ public class PlayerMovement : MonoBehaviour
         }
         else
         {
-            if(transform.position.y > hookTransform.transform.position.y)
+            if(transform.position.y > hookTransform.position.y)
             {
                 targetAngleQuadrant = 2;
             }

@@ -28,7 +28,7 @@ public class Teleporter : MonoBehaviour
 	{
 		if (collider.CompareTag("PlayerTag"))
 		{
-			collider.gameObject.transform.position = endpoint.transform.position;
+			collider.transform.position = endpoint.position;
 		}
 	}
 
