@@ -258,10 +258,10 @@ public class PlayerMovement : MonoBehaviour
         {
             rb.AddForce(Vector2.zero);
             joint.enabled = false;
-            Vector2 playerToHookDirection = (transform.position - hookTransform.position);
-            playerToHookDirection.Normalize();
+            Vector2 hookToPlayerDirection = transform.position - hookTransform.position;
+            hookToPlayerDirection.Normalize();
             // Up input (positive) gives velocity toward the hook, down input away from it.
-            rb.velocity += playerToHookDirection * -(offset);
+            rb.velocity += hookToPlayerDirection * -offset;
             joint.enabled = true;
         }
     }
@@ -369,8 +369,7 @@ public class PlayerMovement : MonoBehaviour
         // ReachedPlayer is called.
         if (grappleRetracting)
         {
-            Vector2 hookToPlayerDirection = (Vector2)hookTransform.position;
-            grapplingHookRigidbody.velocity = ((Vector2)transform.position - hookToPlayerDirection).normalized
+            grapplingHookRigidbody.velocity = ((Vector2)transform.position - (Vector2)hookTransform.position).normalized
                 * hookRetractSpeed + rb.velocity;
             hookFireSFX.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
         }
