@@ -53,7 +53,6 @@ public class MusicManager : MonoBehaviour
             // in step.
             glitchedSnap.start();
             musicEv.setParameterValue("glitchedPara", 1);
-            return;
         }
         else
         {

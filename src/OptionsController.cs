@@ -39,28 +39,15 @@ public class OptionsController : MonoBehaviour
 
     public void SetMusicMixerVolume(float value)
     {
-        try 
-        {
-            Music.setVolume(value);
-        }
-        finally
-        {
-        }
-        
+        Music.setVolume(value);
+
         // The Unity music source is adjusted too, since it does not go through the FMOD VCA.
         musicPlayer.AdjustVolume(value);
     }
 
     public void SetSFXMixerVolume(float value)
     {
-        try
-        {
-            SFX.setVolume(value);
-        }
-        finally
-        {
-        }
-       
+        SFX.setVolume(value);
     }
     public void SFXTest()
     {
